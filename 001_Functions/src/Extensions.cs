@@ -459,7 +459,7 @@ namespace Functions
         public static DateTime ParseToDate(this string dt)
         {
             //01/01/1900 09:30:00 PST
-            dt = dt.Replace("PST", "-8.00");
+            dt = dt.Replace("PST", "-8:00");
 
             DateTime temp;
             temp = new DateTime();
