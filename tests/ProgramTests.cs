@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using Tube_Reaper_Jeet;
 using Xunit;

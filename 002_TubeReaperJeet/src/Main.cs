@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 
 namespace Tube_Reaper_Jeet
