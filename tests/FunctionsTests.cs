@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Specialized;
+using System.Globalization;
+using System.Threading;
 using Functions;
 using Xunit;
 
@@ -108,6 +110,8 @@ namespace Tests
             Assert.Equal("http://x/p?b=2", "http://x/p?a=1&b=2".RemoveParameterFromURL("a"));
             Assert.Equal("http://x/p", "http://x/p?a=1".RemoveParameterFromURL("a"));
             Assert.Equal("http://x/p?b=2", "http://x/p?b=2".RemoveParameterFromURL("a"));
+            Assert.Equal("http://x/a=1?a=2", "http://x/a=1".AddParameterToURL("a", "2"));
+            Assert.Equal("http://x/a=1", "http://x/a=1".RemoveParameterFromURL("a"));
         }
 
         [Fact]
@@ -133,8 +137,19 @@ namespace Tests
 
             Assert.Equal(new DateTime(2026, 12, 13), "13.12.2026".ParseToDate("dd.MM.yyyy"));
             Assert.Throws<FormatException>(() => "no date at all".ParseToDate("dd.MM.yyyy"));
+            Assert.Throws<FormatException>(() => "12/13/2026".ParseToDate("dd.MM.yyyy"));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(new DateTime(2026, 12, 13), "13. Dezember 2026".ParseToDate("dd. MMMM yyyy"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
-            Assert.Equal(now.AddMinutes(90).Add(TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now)), now.AdjustTimezone(90));
+            Assert.Equal(now.AddMinutes(90).Add(TimeZone.CurrentTimeZone.GetUtcOffset(now.AddMinutes(90))), now.AdjustTimezone(90));
         }
 
         [Fact]

@@ -383,7 +383,7 @@ namespace Functions
         {
             // The check is a substring match. "id=" also matches "pid=", which sends it to the
             // rebuild path.
-            if (!url.Contains(paramname + "="))
+            if (!url.Contains("?") || !url.Contains(paramname + "="))
             {
                 if (url.Contains("?"))
                     url = url + "&" + paramname + "=" + paramval;
@@ -393,8 +393,6 @@ namespace Functions
             }
             else
             {
-                // If the URL has no '?', IndexOf returns -1. The whole URL is then parsed as a
-                // query, and the Substring call below throws.
                 NameValueCollection qscoll = System.Web.HttpUtility.ParseQueryString(url.Substring(url.IndexOf('?') + 1));
 
                 qscoll.Set(paramname, paramval);
@@ -414,7 +412,7 @@ namespace Functions
         /// <returns>returns the URL with the specified parameter name removed.</returns>
         public static string RemoveParameterFromURL(this string url, string paramname)
         {
-            if (!url.Contains(paramname + "="))
+            if (!url.Contains("?") || !url.Contains(paramname + "="))
             {
                 return url;
             }
@@ -479,14 +477,13 @@ namespace Functions
         {
             DateTime temp;
             var provider = CultureInfo.InvariantCulture;
-            // The first attempt uses the current culture only as a check. The value is then parsed
-            // again with the invariant culture, and if that differs it can throw. On failure,
-            // Parse is used, and it throws when it cannot parse.
+            // The current culture is tried first, then the invariant culture; both keep to the
+            // format, and ParseExact throws when neither matches.
             bool r = DateTime.TryParseExact(dt, format, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AdjustToUniversal, out temp);
             if (r)
-                temp = DateTime.ParseExact(dt, format, provider);
+                temp = DateTime.ParseExact(dt, format, CultureInfo.CurrentCulture);
             else
-                temp = DateTime.Parse(dt);
+                temp = DateTime.ParseExact(dt, format, provider);
             return temp;
         }
 
@@ -499,9 +496,7 @@ namespace Functions
         public static DateTime AdjustTimezone(this DateTime dt, int gmtdiffInMinutes)
         {
             dt = dt.AddMinutes(gmtdiffInMinutes);
-            // The server's current UTC offset is used, not the offset on dt's own date, so results
-            // can be off by the daylight-saving difference.
-            TimeSpan varTime = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+            TimeSpan varTime = TimeZone.CurrentTimeZone.GetUtcOffset(dt);
             return dt.Add(varTime);
         }
 
