@@ -68,6 +68,7 @@ namespace Tests
             Match attachment = Regex.Match(mail, @"filename=report\.txt\r?\n\r?\n(\S+)");
             Assert.True(attachment.Success);
             Assert.Equal("attached report", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(attachment.Groups[1].Value)));
+            File.WriteAllText(file, "the file is released");
         }
 
         static Exception Thrown(string message)
@@ -104,8 +105,11 @@ namespace Tests
             Assert.Null(Received(subject));
 
             subject = Unique("Subject");
-            Assert.False(Email.SendMail("reader@example.com", subject, "<p>Lost</p>", "sender@example.com", new List<string> { "/no/such/file.txt" }));
+            string file = Path.Combine(Path.GetTempPath(), "partial.txt");
+            File.WriteAllText(file, "partial");
+            Assert.False(Email.SendMail("reader@example.com", subject, "<p>Lost</p>", "sender@example.com", new List<string> { file, "/no/such/file.txt" }));
             Assert.Null(Received(subject));
+            File.WriteAllText(file, "the file is released");
         }
     }
 }

@@ -36,34 +36,30 @@ namespace Functions
             // rejected login, so the cause is not passed back to the caller.
             try
             {
-                MailMessage Mail = new MailMessage(senderMail, EmailID);
-                
-                Mail.Subject = subject;
-                Mail.Priority = MailPriority.High;
-               
-                Mail.Body = message;
-                // The body is sent as HTML, which is why SendError builds its line breaks with
-                // tags.
-                Mail.IsBodyHtml = true;
+                using (MailMessage Mail = new MailMessage(senderMail, EmailID))
+                {
+                    Mail.Subject = subject;
+                    Mail.Priority = MailPriority.High;
 
-                
+                    Mail.Body = message;
+                    // The body is sent as HTML, which is why SendError builds its line breaks with
+                    // tags.
+                    Mail.IsBodyHtml = true;
 
-                SmtpClient Email = new SmtpClient(Settings.MailSMTP);
+                    using (SmtpClient Email = new SmtpClient(Settings.MailSMTP))
+                    {
+                        Email.Port = Convert.ToInt32(Settings.MailPort);
 
-                Email.Port = Convert.ToInt32(Settings.MailPort);
+                        NetworkCredential Credentials = new NetworkCredential(Settings.MailLogin, Settings.MailPass);
 
-               
-                
-                NetworkCredential Credentials = new NetworkCredential(Settings.MailLogin, Settings.MailPass);
+                        Email.UseDefaultCredentials = false;
 
-                Email.UseDefaultCredentials = false;
+                        Email.Credentials = Credentials;
 
-                Email.Credentials = Credentials;
+                        Email.Send(Mail);
+                    }
+                }
 
-                Email.Send(Mail);
-
-                Mail = null;       
-                
                 return true;
             }
             catch (Exception)
@@ -76,33 +72,35 @@ namespace Functions
         {
             try
             {
-                MailMessage Mail = new MailMessage(senderMail, EmailID);
+                // Disposing the attachments closes their files, also when the send fails; Mono's
+                // MailMessage.Dispose leaves them open.
+                using (MailMessage Mail = new MailMessage(senderMail, EmailID))
+                using (Mail.Attachments)
+                {
+                    Mail.Subject = subject;
+                    Mail.Priority = MailPriority.High;
 
-                Mail.Subject = subject;
-                Mail.Priority = MailPriority.High;
+                    Mail.Body = message;
+                    Mail.IsBodyHtml = true;
 
-                Mail.Body = message;
-                Mail.IsBodyHtml = true;
+                    // A null list or a missing file path throws here and makes the whole send return
+                    // false; nothing is sent.
+                    foreach(string s in AttachFiles)
+                        Mail.Attachments.Add(new Attachment(s));
 
-                // A null list or a missing file path throws here and makes the whole send return
-                // false; nothing is sent.
-                foreach(string s in AttachFiles)
-                    Mail.Attachments.Add(new Attachment(s));
+                    using (SmtpClient Email = new SmtpClient(Settings.MailSMTP))
+                    {
+                        Email.Port = Convert.ToInt32(Settings.MailPort);
 
-                SmtpClient Email = new SmtpClient(Settings.MailSMTP);
+                        NetworkCredential Credentials = new NetworkCredential(Settings.MailLogin, Settings.MailPass);
 
-                Email.Port = Convert.ToInt32(Settings.MailPort);
+                        Email.UseDefaultCredentials = false;
 
-                NetworkCredential Credentials = new NetworkCredential(Settings.MailLogin, Settings.MailPass);
+                        Email.Credentials = Credentials;
 
-                Email.UseDefaultCredentials = false;
-
-                Email.Credentials = Credentials;
-
-                Email.Send(Mail);
-
-                Mail = null;
-
+                        Email.Send(Mail);
+                    }
+                }
 
                 return true;
             }
