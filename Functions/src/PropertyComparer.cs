@@ -82,7 +82,7 @@ namespace Functions
             return obj.GetHashCode();
         }
 
-        #endregion Ascending/descending helpers
+        #endregion
 
         /// <summary>
         /// Comparison in ascending order.
