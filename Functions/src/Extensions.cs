@@ -279,7 +279,7 @@ namespace Functions
                 // Separators and reserved URL characters become '-'. Runs of '-' are then merged,
                 // and anything left that is not URL-safe is encoded, for example "a b & c" becomes
                 // "a-b-c".
-                str = str = Regex.Replace(str, @"[\s\.\.\+\*\(\)\|!';:@&=\$,/\?%#\[\]]", "-");
+                str = Regex.Replace(str, @"[\s\.\.\+\*\(\)\|!';:@&=\$,/\?%#\[\]]", "-");
                 str = Regex.Replace(str, @"-{2,}", "-");
                 return HttpUtility.UrlEncode(str);
             }
@@ -460,7 +460,6 @@ namespace Functions
             dt = dt.Replace("PST", "-8:00");
 
             DateTime temp;
-            temp = new DateTime();
             if (DateTime.TryParse(dt, out temp))
                 return temp;
             else
@@ -476,14 +475,12 @@ namespace Functions
         public static DateTime ParseToDate(this string dt, string format)
         {
             DateTime temp;
-            var provider = CultureInfo.InvariantCulture;
             // The current culture is tried first, then the invariant culture; both keep to the
             // format, and ParseExact throws when neither matches.
-            bool r = DateTime.TryParseExact(dt, format, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AdjustToUniversal, out temp);
-            if (r)
+            if (DateTime.TryParseExact(dt, format, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AdjustToUniversal, out temp))
                 temp = DateTime.ParseExact(dt, format, CultureInfo.CurrentCulture);
             else
-                temp = DateTime.ParseExact(dt, format, provider);
+                temp = DateTime.ParseExact(dt, format, CultureInfo.InvariantCulture);
             return temp;
         }
 
